@@ -22,7 +22,7 @@ namespace App {
         public ActivationWindow() {
             InitializeComponent();
             DataContext = vm;
-            if (vm.IsRegistered) {
+            if (vm.IsActivated) {
                 // Collapsed never equals Visible, so each of these lines sets IsEnabled to false
                 // and locks the form once the user is registered.
                 NameBox.IsEnabled = Visibility.Collapsed == Visibility.Visible;
@@ -35,7 +35,7 @@ namespace App {
         void InitializeLicensing() {
             // Cleared before verifying so that a failed or throwing attempt leaves the user
             // unregistered.
-            vm.IsRegistered = false;
+            vm.IsActivated = false;
             // A new Licensing object is built on every attempt, using the trimmed key from the
             // box. The handlers below are attached to that new object.
             vm.Licensing = new SoftActivate.Licensing.Licensing("LICENSING_KEY_PLACEHOLDER", LicensingPublicKey, KeyBox.Text.Trim(), null, AppConstants.productID);
@@ -49,16 +49,15 @@ namespace App {
             if (vm.Licensing.IsLicenseValid) {
                 YouViewer.LicenseInfo info = new YouViewer.LicenseInfo();
                 info.UserName = vm.UserName.Trim();
-                info.Email = vm.Email.Trim();
+                info.UserEmail = vm.Email.Trim();
                 info.LicenseKey = vm.LicenseKey.Trim();
-                info.ActivationId = vm.Licensing.ActivationId;
-                vm.ActivationId = vm.Licensing.ActivationId;
-                info.LicenseType = vm.Licensing.LicenseType;
+                info.ActivationKey = vm.Licensing.ActivationId;
+                vm.ActivationKey = vm.Licensing.ActivationId;
                 vm.LicenseType = vm.Licensing.LicenseType;
-                info.ExpirationDate = vm.Licensing.ExpirationDate;
-                vm.ExpirationDate = vm.Licensing.ExpirationDate;
+                info.LicenseExpirationDate = vm.Licensing.ExpirationDate;
+                vm.LicenseExpirationDate = vm.Licensing.ExpirationDate;
                 LicenseGuard.SaveLicense(info);
-                vm.IsRegistered = true;
+                vm.IsActivated = true;
                 // The UI changes are queued through the Dispatcher so they run on the window's
                 // thread.
                 Dispatcher.BeginInvoke(new LicensingCompleteEventHandler(OnActivated), new object[0]);
@@ -109,7 +108,7 @@ namespace App {
         }
 
         void OnLicensingException(Exception exception) {
-            vm.IsRegistered = false;
+            vm.IsActivated = false;
             Dispatcher.BeginInvoke(new LicensingExceptionEventHandler(ShowLicensingError), new object[] { exception });
         }
 

@@ -70,11 +70,11 @@ namespace App
 			// If we're out of bounds, bail out with an explanation
 			if (log > suffixes.Length)
 			{
-				return "size-too-large-to-display-fmt".Translate(num, suffixes[log]);
+				return "size-too-large-to-display-fmt".Translate(num, suffixes[log].Translate());
 			}
 
 			// ReSharper disable once SpecifyACultureInStringConversionExplicitly
-			return "filesize-conversion-fmt".Translate(num, suffixes[log]);
+			return "filesize-conversion-fmt".Translate(num, suffixes[log].Translate());
 		}
 	}
 }

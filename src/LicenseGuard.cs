@@ -8,7 +8,6 @@ using System.Web.Configuration;
 using Microsoft.Win32;
 using System.Xml.Serialization;
 using System.Reflection;
-using MahApps.Metro.Controls.Dialogs;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -167,7 +166,7 @@ namespace App
                             // ValidateLicense succeeds.
                             var commoninfo = ActivationViewModel.GetInstance();
                             commoninfo.UserName = info.UserName;
-                            commoninfo.UserEmail = info.UserEmail;
+                            commoninfo.Email = info.UserEmail;
                             commoninfo.LicenseKey = info.LicenseKey;
                             commoninfo.HardwareId = info.HardwareId;
                             commoninfo.ActivationKey = info.ActivationKey;

@@ -1,0 +1,10 @@
+namespace App
+{
+    static internal class LockFactory
+    {
+        static internal object Create()
+        {
+            return new object();
+        }
+    }
+}
