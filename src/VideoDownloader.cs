@@ -148,10 +148,10 @@ namespace App {
                 if (Utility.IsEmpty(candidates)) {
                     fileName = StaticHolder122.Call(fileName, StringTable.Get(4006));
                     candidates = formats.Where(IsFallbackFormat);
-                }
-                if (!Utility.IsEmpty(candidates)) {
+                } else {
                     // The format with the lowest QualityKey only supplies the extension for the
-                    // file name. The stream that is actually downloaded is chosen further down.
+                    // file name; the fallback above has already added its own. The stream that is
+                    // actually downloaded is chosen further down.
                     StreamFormat first = candidates.OrderBy(QualityKey).First();
                     fileName = StaticHolder122.Call(fileName, first.Extension);
                 }
