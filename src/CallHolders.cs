@@ -5,74 +5,63 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 
-// The calls that VideoDownloader.cs makes through holders, each a static class with the one method
+// The calls that VideoDownloader.cs makes through holders, each a static class with the methods
 // it calls, grouped by what they work on.
 namespace App
 {
     // Text.
-    static internal class StaticHolder122
-    {
-        static internal String Call(String b, String c) { return String.Concat(b, c); }
-    }
-
-    static internal class StaticHolder045
-    {
-        static internal String Call(String b, String c, String d) { return String.Concat(b, c, d); }
-    }
-
     static internal class TextJoiner
     {
-        static internal String Call(String b, String c, String d, String e) { return String.Concat(b, c, d, e); }
+        static internal String Call(String first, String second) { return String.Concat(first, second); }
+
+        static internal String Call(String first, String second, String third) { return String.Concat(first, second, third); }
+
+        static internal String Call(String first, String second, String third, String fourth) { return String.Concat(first, second, third, fourth); }
     }
 
-    static internal class StaticHolder106
+    static internal class EmptyCheck
     {
-        static internal Boolean Call(String b) { return String.IsNullOrEmpty(b); }
-    }
-
-    static internal class Sentinel87
-    {
-        static internal Boolean Call(String b) { return String.IsNullOrEmpty(b); }
+        static internal Boolean Call(String text) { return String.IsNullOrEmpty(text); }
     }
 
     static internal class TextMatcher
     {
-        static internal Boolean Invoke(String b, String c) { return b.Equals(c); }
+        static internal Boolean Invoke(String text, String other) { return text.Equals(other); }
     }
 
-    static internal class Sentinel34
+    static internal class EqualityCheck
     {
-        static internal Boolean Call(String b, String c) { return String.Equals(b, c); }
+        static internal Boolean Call(String text, String other) { return String.Equals(text, other); }
     }
 
-    static internal class Sentinel129
+    static internal class ContainsCheck
     {
-        static internal Boolean Invoke(String b, String c) { return b.Contains(c); }
+        static internal Boolean Invoke(String text, String part) { return text.Contains(part); }
     }
 
-    static internal class SassafrasTwoRegistry
+    static internal class SubstringCutter
     {
-        static internal String Invoke(String b, Int32 start, Int32 length) { return b.Substring(start, length); }
+        static internal String Invoke(String text, Int32 start, Int32 length) { return text.Substring(start, length); }
     }
 
-    static internal class Sentinel113
+    static internal class TextLengthAccessor
     {
-        static internal Int32 Invoke(String b) { return b.Length; }
+        static internal Int32 Invoke(String text) { return text.Length; }
     }
 
-    static internal class ProtectedSingletonHolder10
+    static internal class LastIndexFinder
     {
-        static internal Int32 Invoke(String b, Char c) { return b.LastIndexOf(c); }
+        static internal Int32 Invoke(String text, Char character) { return text.LastIndexOf(character); }
     }
 
     static internal class NumberParser
     {
-        static internal Int32 Call(String b) { return Int32.Parse(b); }
+        static internal Int32 Call(String text) { return Int32.Parse(text); }
     }
 
-    static internal class StaticHolder135
+    static internal class AbsoluteValue
     {
-        static internal Int32 Call(Int32 b) { return Math.Abs(b); }
+        static internal Int32 Call(Int32 value) { return Math.Abs(value); }
     }
 
     // Queue item and settings.
@@ -86,7 +75,7 @@ namespace App
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.OutputFolder; }
     }
 
-    static internal class JarrahRegistry
+    static internal class TitleAccessor
     {
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.Title; }
     }
@@ -96,12 +85,12 @@ namespace App
         static internal void Invoke(YouViewer.VideoInfoViewModel item, String title) { item.Title = title; }
     }
 
-    static internal class ZinniaRegistry
+    static internal class NumberPrefixAccessor
     {
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.NumberPrefix; }
     }
 
-    static internal class GorseRegistry
+    static internal class QualityAccessor
     {
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.Quality; }
     }
@@ -116,47 +105,47 @@ namespace App
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.FilePath; }
     }
 
-    static internal class Sentinel94
+    static internal class FilePathSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, String path) { item.FilePath = path; }
     }
 
-    static internal class SpruceRegistry
+    static internal class StatusAccessor
     {
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.Status; }
     }
 
-    static internal class StaticHolder083
+    static internal class StatusSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, String status) { item.Status = status; }
     }
 
-    static internal class StaticHolder033
+    static internal class RetryCountAccessor
     {
         static internal Int32 Invoke(YouViewer.VideoInfoViewModel item) { return item.RetryCount; }
     }
 
-    static internal class PavilionRegistry
+    static internal class RetryCountSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, Int32 count) { item.RetryCount = count; }
     }
 
-    static internal class StaticHolder066
+    static internal class BusyFlagSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, Boolean busy) { item.IsBusy = busy; }
     }
 
-    static internal class StaticHolder102
+    static internal class DownloadUrlAccessor
     {
         static internal String Invoke(YouViewer.VideoInfoViewModel item) { return item.DownloadUrl; }
     }
 
-    static internal class StaticHolder004
+    static internal class DownloadUrlSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, String url) { item.DownloadUrl = url; }
     }
 
-    static internal class Sentinel38
+    static internal class FormatValueSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, String value) { item.Format = value; }
     }
@@ -166,27 +155,27 @@ namespace App
         static internal Int64 Invoke(YouViewer.VideoInfoViewModel item) { return item.TotalSize; }
     }
 
-    static internal class StaticHolder109
+    static internal class TotalSizeSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, Int64 size) { item.TotalSize = size; }
     }
 
-    static internal class MangroveRegistry
+    static internal class ProgressSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, Int32 progress) { item.Progress = progress; }
     }
 
-    static internal class Sentinel97
+    static internal class SpeedSetter
     {
         static internal void Invoke(YouViewer.VideoInfoViewModel item, Int32 speed) { item.Speed = speed; }
     }
 
-    static internal class WattleRegistry
+    static internal class ConfigLoader
     {
         static internal AppConfig Call() { return AppConfig.Load(); }
     }
 
-    static internal class ProtectedSingletonHolder65
+    static internal class NumberFileNamesAccessor
     {
         static internal Boolean Invoke(AppConfig config) { return config.NumberFileNames; }
     }
@@ -197,27 +186,27 @@ namespace App
     }
 
     // Stream format.
-    static internal class StaticHolder003
+    static internal class FormatCodeAccessor
     {
         static internal Int32 Invoke(StreamFormat format) { return format.FormatCode; }
     }
 
-    static internal class SingletonHolder33
+    static internal class ResolutionAccessor
     {
         static internal Int32 Invoke(StreamFormat format) { return format.Resolution; }
     }
 
-    static internal class ProtectedSingletonHolder32
+    static internal class Is3DAccessor
     {
         static internal Boolean Invoke(StreamFormat format) { return format.Is3D; }
     }
 
-    static internal class StaticHolder103
+    static internal class AdaptiveTypeAccessor
     {
         static internal AdaptiveType Invoke(StreamFormat format) { return format.AdaptiveType; }
     }
 
-    static internal class StaticHolder030
+    static internal class FormatTitleAccessor
     {
         static internal String Invoke(StreamFormat format) { return format.Title; }
     }
@@ -232,23 +221,23 @@ namespace App
         static internal Boolean Invoke(StreamFormat format) { return format.RequiresDecryption; }
     }
 
-    static internal class StaticHolder114
+    static internal class SignatureAccessor
     {
         static internal String Invoke(StreamFormat format) { return format.Signature; }
     }
 
-    static internal class StaticHolder129
+    static internal class FormatUrlAccessor
     {
         static internal String Invoke(StreamFormat format) { return format.DownloadUrl; }
     }
 
     // System.
-    static internal class Sentinel69
+    static internal class DelayStarter
     {
         static internal Task Call(Int32 milliseconds) { return Task.Delay(milliseconds); }
     }
 
-    static internal class IronwoodRegistry
+    static internal class TokenAccessor
     {
         static internal CancellationToken Invoke(CancellationTokenSource source) { return source.Token; }
     }
@@ -258,22 +247,22 @@ namespace App
         static internal Boolean Call(ref CancellationToken token) { return token.IsCancellationRequested; }
     }
 
-    static internal class InternalSingletonHolder25
+    static internal class RequestFactory
     {
         static internal WebRequest Call(String url) { return WebRequest.Create(url); }
     }
 
-    static internal class KioskRegistry
+    static internal class RangeSetter
     {
         static internal void Invoke(HttpWebRequest request, Int64 from) { request.AddRange(from); }
     }
 
-    static internal class MarbleRegistry
+    static internal class ResponseGetter
     {
         static internal WebResponse Invoke(WebRequest request) { return request.GetResponse(); }
     }
 
-    static internal class BirchRegistry
+    static internal class ResponseStreamGetter
     {
         static internal Stream Invoke(WebResponse response) { return response.GetResponseStream(); }
     }
@@ -288,7 +277,7 @@ namespace App
         static internal Boolean Call(String path) { return File.Exists(path); }
     }
 
-    static internal class OrangeRegistry
+    static internal class FileInfoFactory
     {
         static internal FileInfo Call(String path) { return new FileInfo(path); }
     }
@@ -298,12 +287,12 @@ namespace App
         static internal Int64 Invoke(FileInfo file) { return file.Length; }
     }
 
-    static internal class GuavaRegistry
+    static internal class FileStreamFactory
     {
         static internal FileStream Call(String path, FileMode mode, FileAccess access) { return new FileStream(path, mode, access); }
     }
 
-    static internal class StaticHolder081
+    static internal class StreamSeeker
     {
         static internal Int64 Invoke(Stream stream, Int64 offset, SeekOrigin origin) { return stream.Seek(offset, origin); }
     }
@@ -313,19 +302,19 @@ namespace App
         static internal Int32 Invoke(Stream stream, Byte[] buffer, Int32 offset, Int32 count) { return stream.Read(buffer, offset, count); }
     }
 
-    static internal class Sentinel62
+    static internal class ChunkWriter
     {
         static internal void Invoke(Stream stream, Byte[] buffer, Int32 offset, Int32 count) { stream.Write(buffer, offset, count); }
     }
 
-    static internal class LotusRegistry
+    static internal class ClockReader
     {
         static internal DateTime Call() { return DateTime.Now; }
     }
 
-    static internal class Sentinel132
+    static internal class TimeDifference
     {
-        static internal TimeSpan Call(DateTime b, DateTime c) { return b - c; }
+        static internal TimeSpan Call(DateTime later, DateTime earlier) { return later - earlier; }
     }
 
     static internal class ElapsedSeconds
@@ -333,7 +322,7 @@ namespace App
         static internal Double Call(ref TimeSpan span) { return span.TotalSeconds; }
     }
 
-    static internal class StaticHolder042
+    static internal class FileDeleter
     {
         static internal void Call(String path) { File.Delete(path); }
     }

@@ -34,22 +34,22 @@ namespace App {
         /// </summary>
         private async Task ResolveStreamAsync()
         {
-            IEnumerable<StreamFormat> formats = StreamExtractor.GetFormats(StaticHolder122.Call(AppConstants.youtubeUrl, VideoIdAccessor.Invoke(currentItem)), ConstantTable.GetInt(4964) != 0);
+            IEnumerable<StreamFormat> formats = StreamExtractor.GetFormats(TextJoiner.Call(AppConstants.youtubeUrl, VideoIdAccessor.Invoke(currentItem)), ConstantTable.GetInt(4964) != 0);
             // First throws when no format matches. The caller's catch turns that into a retry
             // status instead of letting it end the download loop.
             StreamFormat source = formats.First(IsSourceFormat);
-            SourceInfoSetter.Invoke(currentItem, StaticHolder030.Invoke(source));
+            SourceInfoSetter.Invoke(currentItem, FormatTitleAccessor.Invoke(source));
             IEnumerable<StreamFormat> candidates = null;
-            String fileName = StaticHolder122.Call(OutputFolderAccessor.Invoke(currentItem), StringTable.Get(5409));
-            if (StaticHolder106.Call(ZinniaRegistry.Invoke(currentItem)) || !ProtectedSingletonHolder65.Invoke(WattleRegistry.Call())) {
-                fileName = StaticHolder122.Call(fileName, Utility.CleanFileName(JarrahRegistry.Invoke(currentItem)));
+            String fileName = TextJoiner.Call(OutputFolderAccessor.Invoke(currentItem), StringTable.Get(5409));
+            if (EmptyCheck.Call(NumberPrefixAccessor.Invoke(currentItem)) || !NumberFileNamesAccessor.Invoke(ConfigLoader.Call())) {
+                fileName = TextJoiner.Call(fileName, Utility.CleanFileName(TitleAccessor.Invoke(currentItem)));
             } else {
-                fileName = TextJoiner.Call(fileName, ZinniaRegistry.Invoke(currentItem), StringTable.Get(38057), Utility.CleanFileName(JarrahRegistry.Invoke(currentItem)));
+                fileName = TextJoiner.Call(fileName, NumberPrefixAccessor.Invoke(currentItem), StringTable.Get(38057), Utility.CleanFileName(TitleAccessor.Invoke(currentItem)));
             }
-            if (Sentinel129.Invoke(GorseRegistry.Invoke(currentItem), StringTable.Get(4412))) {
-                String quality = GorseRegistry.Invoke(currentItem);
+            if (ContainsCheck.Invoke(QualityAccessor.Invoke(currentItem), StringTable.Get(4412))) {
+                String quality = QualityAccessor.Invoke(currentItem);
                 if (quality != null) {
-                    if (Sentinel34.Call(quality, StringTable.Get(38062))) {
+                    if (EqualityCheck.Call(quality, StringTable.Get(38062))) {
                         // Each step below runs only while nothing has matched yet, so the order of
                         // the predicates is the order of preference for this quality. Where is
                         // lazy, so IsEmpty enumerates formats again for each check.
@@ -77,7 +77,7 @@ namespace App {
                         if (Utility.IsEmpty(candidates)) {
                             candidates = formats.Where(MatchesFormat08);
                         }
-                    } else if (Sentinel34.Call(quality, StringTable.Get(38075))) {
+                    } else if (EqualityCheck.Call(quality, StringTable.Get(38075))) {
                         // Same first-match-wins chain as above, with its own order of preference
                         // for this quality.
                         if (Utility.IsEmpty(candidates)) {
@@ -104,7 +104,7 @@ namespace App {
                         if (Utility.IsEmpty(candidates)) {
                             candidates = formats.Where(MatchesFormat16);
                         }
-                    } else if (Sentinel34.Call(quality, StringTable.Get(38088))) {
+                    } else if (EqualityCheck.Call(quality, StringTable.Get(38088))) {
                         // Same first-match-wins chain for this quality.
                         if (Utility.IsEmpty(candidates)) {
                             candidates = formats.Where(MatchesFormat17);
@@ -124,7 +124,7 @@ namespace App {
                         if (Utility.IsEmpty(candidates)) {
                             candidates = formats.Where(MatchesFormat22);
                         }
-                    } else if (Sentinel34.Call(quality, StringTable.Get(38101)) || Sentinel34.Call(quality, StringTable.Get(4412))) {
+                    } else if (EqualityCheck.Call(quality, StringTable.Get(38101)) || EqualityCheck.Call(quality, StringTable.Get(4412))) {
                         // This branch is taken for two quality strings, and one of them is the
                         // value the outer condition tests. The chain below can therefore run for
                         // that value as well.
@@ -146,17 +146,17 @@ namespace App {
                 // chain came up empty. The fallback set is limited by extension, and the name gets
                 // the same extension text.
                 if (Utility.IsEmpty(candidates)) {
-                    fileName = StaticHolder122.Call(fileName, StringTable.Get(4006));
+                    fileName = TextJoiner.Call(fileName, StringTable.Get(4006));
                     candidates = formats.Where(IsFallbackFormat);
                 } else {
                     // The format with the lowest QualityKey only supplies the extension for the
                     // file name; the fallback above has already added its own. The stream that is
                     // actually downloaded is chosen further down.
                     StreamFormat first = candidates.OrderBy(QualityKey).First();
-                    fileName = StaticHolder122.Call(fileName, first.Extension);
+                    fileName = TextJoiner.Call(fileName, first.Extension);
                 }
             } else {
-                fileName = StaticHolder045.Call(fileName, StringTable.Get(4015), FormatTagAccessor.Invoke(currentItem));
+                fileName = TextJoiner.Call(fileName, StringTable.Get(4015), FormatTagAccessor.Invoke(currentItem));
                 // When the item carries its own format tag, the name and the candidates both come
                 // from that tag. MatchesItemFormat reads currentItem, so that field must already
                 // be set.
@@ -164,11 +164,11 @@ namespace App {
             }
             // The path is built only if the item has none yet. A path kept from an earlier attempt
             // stays the same, which lets the resume logic find the partial file.
-            if (StaticHolder106.Call(FilePathAccessor.Invoke(currentItem))) {
-                Sentinel94.Invoke(currentItem, Utility.BuildFilePath(fileName));
+            if (EmptyCheck.Call(FilePathAccessor.Invoke(currentItem))) {
+                FilePathSetter.Invoke(currentItem, Utility.BuildFilePath(fileName));
             }
             StreamFormat selected = null;
-            if (TextMatcher.Invoke(GorseRegistry.Invoke(currentItem), StringTable.Get(4151))) {
+            if (TextMatcher.Invoke(QualityAccessor.Invoke(currentItem), StringTable.Get(4151))) {
                 // Ascending order then Last gives the highest key. Last throws on an empty set,
                 // and that exception sends the item to retry.
                 selected = candidates.OrderBy(BestQualityKey).Last();
@@ -177,12 +177,12 @@ namespace App {
                 // The keys are sorted ascending, so the reduction below visits them from lowest to
                 // highest.
                 IEnumerable<Int32> qualities = candidates.OrderBy(QualityOrderKey).Select(QualityValueKey);
-                String requested = GorseRegistry.Invoke(currentItem);
+                String requested = QualityAccessor.Invoke(currentItem);
                 selector.origin = ConstantTable.GetInt(4968);
-                if (!Sentinel129.Invoke(requested, StringTable.Get(4412))) {
+                if (!ContainsCheck.Invoke(requested, StringTable.Get(4412))) {
                     // When a quality string is given, the origin is parsed from part of that
                     // string. Otherwise the constant default origin is used.
-                    selector.origin = NumberParser.Call(SassafrasTwoRegistry.Invoke(requested, ConstantTable.GetInt(4972), Sentinel113.Invoke(requested) - ConstantTable.GetInt(4976)));
+                    selector.origin = NumberParser.Call(SubstringCutter.Invoke(requested, ConstantTable.GetInt(4972), TextLengthAccessor.Invoke(requested) - ConstantTable.GetInt(4976)));
                 }
                 // Aggregate throws when there are no candidates. PickCloser keeps the later value
                 // when two are equally far from the origin, and since the keys are ascending the
@@ -193,13 +193,13 @@ namespace App {
                 // When several formats share the key, the first in candidate order is taken.
                 selected = candidates.FirstOrDefault(selector.IsTarget);
             }
-            Sentinel38.Invoke(currentItem, FormatValueAccessor.Invoke(selected));
+            FormatValueSetter.Invoke(currentItem, FormatValueAccessor.Invoke(selected));
             // When this flag is set, two parts of the format are combined into one stream value.
             // Otherwise only the single part is stored.
             if (FormatFlagAccessor.Invoke(selected)) {
-                StaticHolder004.Invoke(currentItem, StreamExtractor.Combine(StaticHolder114.Invoke(selected), StaticHolder129.Invoke(selected)));
+                DownloadUrlSetter.Invoke(currentItem, StreamExtractor.Combine(SignatureAccessor.Invoke(selected), FormatUrlAccessor.Invoke(selected)));
             } else {
-                StaticHolder004.Invoke(currentItem, StaticHolder129.Invoke(selected));
+                DownloadUrlSetter.Invoke(currentItem, FormatUrlAccessor.Invoke(selected));
             }
         }
 
@@ -210,32 +210,32 @@ namespace App {
         internal async Task DownloadAsync()
         {
             while (true) {
-                await Sentinel69.Call(Utility.GetScanDelay());
+                await DelayStarter.Call(Utility.GetScanDelay());
                 // The default when no item is picked, so the download part of the pass is skipped.
                 // Set again at 180 when an item is chosen.
                 Boolean shouldRetry = ConstantTable.GetInt(5004) != 0;
                 lock (queueLock) {
-                    CancellationToken queueToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                    CancellationToken queueToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                     if (!CancellationCheck.Call(ref queueToken)) {
                         // The first item in queue order that has one of three statuses is taken.
                         // An item with the retry status is skipped once its retry count reaches
                         // GLOBAL_RETRY_LIMIT.
                         foreach (YouViewer.VideoInfoViewModel item in QueueAccessor.Invoke(config)) {
-                            if (!TextMatcher.Invoke(SpruceRegistry.Invoke(item), StringTable.Get(7585))) {
-                                if (!TextMatcher.Invoke(SpruceRegistry.Invoke(item), StringTable.Get(37800))) {
-                                    if (!TextMatcher.Invoke(SpruceRegistry.Invoke(item), StringTable.Get(38112)) || StaticHolder033.Invoke(item) >= AppConstants.GLOBAL_RETRY_LIMIT) {
+                            if (!TextMatcher.Invoke(StatusAccessor.Invoke(item), StringTable.Get(7585))) {
+                                if (!TextMatcher.Invoke(StatusAccessor.Invoke(item), StringTable.Get(37800))) {
+                                    if (!TextMatcher.Invoke(StatusAccessor.Invoke(item), StringTable.Get(38112)) || RetryCountAccessor.Invoke(item) >= AppConstants.GLOBAL_RETRY_LIMIT) {
                                         continue;
                                     }
                                 }
                             }
                             currentItem = item;
-                            if (TextMatcher.Invoke(SpruceRegistry.Invoke(item), StringTable.Get(38112))) {
+                            if (TextMatcher.Invoke(StatusAccessor.Invoke(item), StringTable.Get(38112))) {
                                 // The count goes up only when a retry-status item is picked, so
                                 // items picked with the other two statuses do not use up retries.
-                                PavilionRegistry.Invoke(item, StaticHolder033.Invoke(item) + ConstantTable.GetInt(5012));
+                                RetryCountSetter.Invoke(item, RetryCountAccessor.Invoke(item) + ConstantTable.GetInt(5012));
                             }
-                            StaticHolder066.Invoke(currentItem, ConstantTable.GetInt(5016) != 0);
-                            StaticHolder083.Invoke(currentItem, StringTable.Get(2207));
+                            BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5016) != 0);
+                            StatusSetter.Invoke(currentItem, StringTable.Get(2207));
                             shouldRetry = ConstantTable.GetInt(5020) != 0;
                             // Only one item is taken per pass, and the lock is released before the
                             // slow network work starts.
@@ -244,111 +244,111 @@ namespace App {
                     }
                 }
                 if (shouldRetry) {
-                    CancellationToken startToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                    CancellationToken startToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                     if (!CancellationCheck.Call(ref startToken)) {
                         Boolean resolved = false;
                         try {
                             await ResolveStreamAsync();
                             resolved = true;
                         } catch (Exception) {
-                            StaticHolder083.Invoke(currentItem, StringTable.Get(38112));
-                            StaticHolder066.Invoke(currentItem, ConstantTable.GetInt(5040) != 0);
+                            StatusSetter.Invoke(currentItem, StringTable.Get(38112));
+                            BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5040) != 0);
                         }
                         if (resolved) {
                             // Resolving can leave the item in a finished or retry status, and in
                             // those cases nothing is downloaded.
-                            if (!TextMatcher.Invoke(SpruceRegistry.Invoke(currentItem), StringTable.Get(38125))) {
-                                if (!TextMatcher.Invoke(SpruceRegistry.Invoke(currentItem), StringTable.Get(38112))) {
+                            if (!TextMatcher.Invoke(StatusAccessor.Invoke(currentItem), StringTable.Get(38125))) {
+                                if (!TextMatcher.Invoke(StatusAccessor.Invoke(currentItem), StringTable.Get(38112))) {
                                     try {
-                                        HttpWebRequest request = (HttpWebRequest)InternalSingletonHolder25.Call(StaticHolder102.Invoke(currentItem));
+                                        HttpWebRequest request = (HttpWebRequest)RequestFactory.Call(DownloadUrlAccessor.Invoke(currentItem));
                                         Int64 downloaded = ConstantTable.GetInt(5044);
                                         // To resume, the length of the existing file tells how
                                         // many bytes are already saved. That value goes to the
                                         // request and sets the write position, so new bytes are
                                         // added after the saved ones.
                                         if (FileCheck.Call(FilePathAccessor.Invoke(currentItem))) {
-                                            FileInfo existingFile = OrangeRegistry.Call(FilePathAccessor.Invoke(currentItem));
+                                            FileInfo existingFile = FileInfoFactory.Call(FilePathAccessor.Invoke(currentItem));
                                             downloaded = FileLengthAccessor.Invoke(existingFile);
                                             if (downloaded > ConstantTable.GetInt(5048)) {
-                                                KioskRegistry.Invoke(request, downloaded);
+                                                RangeSetter.Invoke(request, downloaded);
                                             }
                                         }
-                                        using (WebResponse response = MarbleRegistry.Invoke(request)) {
-                                            using (Stream responseStream = BirchRegistry.Invoke(response)) {
-                                                using (FileStream fileStream = GuavaRegistry.Call(FilePathAccessor.Invoke(currentItem), (FileMode)ConstantTable.GetInt(5052), (FileAccess)ConstantTable.GetInt(5056))) {
+                                        using (WebResponse response = ResponseGetter.Invoke(request)) {
+                                            using (Stream responseStream = ResponseStreamGetter.Invoke(response)) {
+                                                using (FileStream fileStream = FileStreamFactory.Call(FilePathAccessor.Invoke(currentItem), (FileMode)ConstantTable.GetInt(5052), (FileAccess)ConstantTable.GetInt(5056))) {
                                                     // Seeks to the end of the bytes already saved, so
                                                     // the resumed data does not overwrite the start of
                                                     // the file.
                                                     if (downloaded > ConstantTable.GetInt(5060)) {
-                                                        StaticHolder081.Invoke(fileStream, downloaded, (SeekOrigin)ConstantTable.GetInt(5064));
+                                                        StreamSeeker.Invoke(fileStream, downloaded, (SeekOrigin)ConstantTable.GetInt(5064));
                                                     }
                                                     Byte[] buffer = new Byte[ConstantTable.GetInt(5068)];
                                                     // The total size is set from the response only when
                                                     // the item does not already hold one, so a size
                                                     // recorded earlier is kept.
                                                     if (TotalSizeAccessor.Invoke(currentItem) <= ConstantTable.GetInt(5072)) {
-                                                        StaticHolder109.Invoke(currentItem, ContentLengthAccessor.Invoke(response));
+                                                        TotalSizeSetter.Invoke(currentItem, ContentLengthAccessor.Invoke(response));
                                                     }
                                                     Int64 bytesSinceUpdate = ConstantTable.GetInt(5076);
-                                                    DateTime lastUpdate = LotusRegistry.Call();
+                                                    DateTime lastUpdate = ClockReader.Call();
                                                     Int32 bytesRead;
-                                                    CancellationToken readToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                                                    CancellationToken readToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                                                     // The cancellation token is read again on every
                                                     // chunk, so a cancel stops the transfer between
                                                     // reads. The loop also stops when a read returns
                                                     // nothing more.
                                                     while (!CancellationCheck.Call(ref readToken) && (bytesRead = ChunkReader.Invoke(responseStream, buffer, ConstantTable.GetInt(5112), buffer.Length)) > ConstantTable.GetInt(5116)) {
-                                                        Sentinel62.Invoke(fileStream, buffer, ConstantTable.GetInt(5080), bytesRead);
+                                                        ChunkWriter.Invoke(fileStream, buffer, ConstantTable.GetInt(5080), bytesRead);
                                                         downloaded += bytesRead;
                                                         bytesSinceUpdate += bytesRead;
                                                         // Progress is the bytes saved so far divided by the
                                                         // total size, then scaled by the two constants, and
                                                         // includes any bytes kept from a resumed file.
-                                                        MangroveRegistry.Invoke(currentItem, (Int32)(downloaded * ConstantTable.GetDouble(5084) / TotalSizeAccessor.Invoke(currentItem) * ConstantTable.GetDouble(5092)));
-                                                        TimeSpan elapsed = Sentinel132.Call(LotusRegistry.Call(), lastUpdate);
+                                                        ProgressSetter.Invoke(currentItem, (Int32)(downloaded * ConstantTable.GetDouble(5084) / TotalSizeAccessor.Invoke(currentItem) * ConstantTable.GetDouble(5092)));
+                                                        TimeSpan elapsed = TimeDifference.Call(ClockReader.Call(), lastUpdate);
                                                         Int32 seconds = (Int32)ElapsedSeconds.Call(ref elapsed);
                                                         // Speed is reported only after at least the scan
                                                         // interval has passed. It is the average over the
                                                         // bytes read since the last report, and the counter
                                                         // and timestamp are then reset.
                                                         if (seconds > AppConstants.TIME_INTERVAL_QUEQUE_MANAGER_SCAN) {
-                                                            Sentinel97.Invoke(currentItem, (Int32)(bytesSinceUpdate / ConstantTable.GetDouble(5100) / seconds));
+                                                            SpeedSetter.Invoke(currentItem, (Int32)(bytesSinceUpdate / ConstantTable.GetDouble(5100) / seconds));
                                                             bytesSinceUpdate = ConstantTable.GetInt(5108);
-                                                            lastUpdate = LotusRegistry.Call();
+                                                            lastUpdate = ClockReader.Call();
                                                         }
-                                                        readToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                                                        readToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                                                     }
-                                                    readToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                                                    readToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                                                     // When cancelled, the item is given a status that
                                                     // the queue scan picks up again, and the partial
                                                     // file is kept so the next attempt can resume from
                                                     // its length.
                                                     if (CancellationCheck.Call(ref readToken)) {
-                                                        StaticHolder083.Invoke(currentItem, StringTable.Get(7585));
-                                                        StaticHolder066.Invoke(currentItem, ConstantTable.GetInt(5120) != 0);
+                                                        StatusSetter.Invoke(currentItem, StringTable.Get(7585));
+                                                        BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5120) != 0);
                                                         return;
                                                     }
-                                                    StaticHolder083.Invoke(currentItem, StringTable.Get(38125));
-                                                    MangroveRegistry.Invoke(currentItem, ConstantTable.GetInt(5124));
-                                                    StaticHolder066.Invoke(currentItem, ConstantTable.GetInt(5128) != 0);
+                                                    StatusSetter.Invoke(currentItem, StringTable.Get(38125));
+                                                    ProgressSetter.Invoke(currentItem, ConstantTable.GetInt(5124));
+                                                    BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5128) != 0);
                                                 }
                                                 // This runs after the file stream has been disposed,
                                                 // so the downloaded file is closed before it is
                                                 // converted.
                                                 if (TextMatcher.Invoke(FormatTagAccessor.Invoke(currentItem), StringTable.Get(4405))) {
-                                                    if (TextMatcher.Invoke(GorseRegistry.Invoke(currentItem), StringTable.Get(4412))) {
+                                                    if (TextMatcher.Invoke(QualityAccessor.Invoke(currentItem), StringTable.Get(4412))) {
                                                         String sourcePath = FilePathAccessor.Invoke(currentItem);
                                                         // The target path is the source path cut at the last
                                                         // occurrence of a constant character, with a new
                                                         // suffix added to it.
-                                                        String targetPath = StaticHolder122.Call(SassafrasTwoRegistry.Invoke(sourcePath, ConstantTable.GetInt(5132), ProtectedSingletonHolder10.Invoke(sourcePath, (Char)ConstantTable.GetInt(5136))), StringTable.Get(37397));
+                                                        String targetPath = TextJoiner.Call(SubstringCutter.Invoke(sourcePath, ConstantTable.GetInt(5132), LastIndexFinder.Invoke(sourcePath, (Char)ConstantTable.GetInt(5136))), StringTable.Get(37397));
                                                         Utility.ConvertMedia(sourcePath, targetPath);
                                                         if (FileCheck.Call(sourcePath)) {
                                                             // The source file is deleted only after conversion.
                                                             // An IOException is ignored, so a file that cannot
                                                             // be removed stays on disk.
                                                             try {
-                                                                StaticHolder042.Call(sourcePath);
+                                                                FileDeleter.Call(sourcePath);
                                                             }
                                                             catch (IOException) {
                                                             }
@@ -361,8 +361,8 @@ namespace App {
                                     catch (Exception) {
                                         // Any failure during the transfer or the conversion marks
                                         // the item for retry instead of ending the loop.
-                                        StaticHolder083.Invoke(currentItem, StringTable.Get(38112));
-                                        StaticHolder066.Invoke(currentItem, ConstantTable.GetInt(5140) != 0);
+                                        StatusSetter.Invoke(currentItem, StringTable.Get(38112));
+                                        BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5140) != 0);
                                     }
                                 }
                             }
@@ -371,7 +371,7 @@ namespace App {
                 }
                 // Cancellation is the only way this loop ends. An empty queue just waits for the
                 // next pass.
-                CancellationToken loopToken = IronwoodRegistry.Invoke(DownloadCancellation.Source);
+                CancellationToken loopToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                 if (CancellationCheck.Call(ref loopToken)) {
                     break;
                 }
@@ -382,46 +382,46 @@ namespace App {
         {
             // A format counts as the source when the check on its value gives the configured
             // result. ResolveStreamAsync needs at least one such format.
-            return (Sentinel87.Call(StaticHolder030.Invoke(b)) ? 1 : 0) == ConstantTable.GetInt(912);
+            return (EmptyCheck.Call(FormatTitleAccessor.Invoke(b)) ? 1 : 0) == ConstantTable.GetInt(912);
         }
 
         private static Boolean MatchesFormat01(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(916);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(916);
         }
 
         private static Boolean MatchesFormat02(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(920);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(920);
         }
 
         private static Boolean MatchesFormat03(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(924);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(924);
         }
 
         private static Boolean MatchesFormat04(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(928);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(928);
         }
 
         private static Boolean MatchesFormat05(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(932);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(932);
         }
 
         private static Boolean MatchesFormat06(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(936);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(936);
         }
 
         private static Boolean MatchesFormat07(StreamFormat b)
         {
             // Matches any one of four keys and returns the constant result for a match.
-            if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(940)) {
-                if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(944)) {
-                    if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(948)) {
-                        return StaticHolder003.Invoke(b) == ConstantTable.GetInt(952);
+            if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(940)) {
+                if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(944)) {
+                    if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(948)) {
+                        return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(952);
                     }
                 }
             }
@@ -430,45 +430,45 @@ namespace App {
 
         private static Boolean MatchesFormat08(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(960);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(960);
         }
 
         private static Boolean MatchesFormat09(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(964);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(964);
         }
 
         private static Boolean MatchesFormat10(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(968);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(968);
         }
 
         private static Boolean MatchesFormat11(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(972);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(972);
         }
 
         private static Boolean MatchesFormat12(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(976);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(976);
         }
 
         private static Boolean MatchesFormat13(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(980);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(980);
         }
 
         private static Boolean MatchesFormat14(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(984);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(984);
         }
 
         private static Boolean MatchesFormat15(StreamFormat b)
         {
             // Matches any one of four keys, the same way as MatchesFormat07.
-            if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(988)) {
-                if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(992) && StaticHolder003.Invoke(b) != ConstantTable.GetInt(996)) {
-                    return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1000);
+            if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(988)) {
+                if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(992) && FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(996)) {
+                    return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1000);
                 }
             }
             return ConstantTable.GetInt(1004) != 0;
@@ -476,35 +476,35 @@ namespace App {
 
         private static Boolean MatchesFormat16(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1008);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1008);
         }
 
         private static Boolean MatchesFormat17(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1012);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1012);
         }
 
         private static Boolean MatchesFormat18(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1016);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1016);
         }
 
         private static Boolean MatchesFormat19(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1020);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1020);
         }
 
         private static Boolean MatchesFormat20(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1024);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1024);
         }
 
         private static Boolean MatchesFormat21(StreamFormat b)
         {
             // Matches any one of four keys, the same way as MatchesFormat07.
-            if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(1028)) {
-                if (StaticHolder003.Invoke(b) != ConstantTable.GetInt(1032) && StaticHolder003.Invoke(b) != ConstantTable.GetInt(1036)) {
-                    return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1040);
+            if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(1028)) {
+                if (FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(1032) && FormatCodeAccessor.Invoke(b) != ConstantTable.GetInt(1036)) {
+                    return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1040);
                 }
             }
             return ConstantTable.GetInt(1044) != 0;
@@ -512,36 +512,35 @@ namespace App {
 
         private static Boolean MatchesFormat22(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1048);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1048);
         }
 
         private static Boolean MatchesFormat23(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1052);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1052);
         }
 
         private static Boolean MatchesFormat24(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1056);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1056);
         }
 
         private static Boolean MatchesFormat25(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1060);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1060);
         }
 
         private static Boolean MatchesFormat26(StreamFormat b)
         {
-            return StaticHolder003.Invoke(b) == ConstantTable.GetInt(1064);
+            return FormatCodeAccessor.Invoke(b) == ConstantTable.GetInt(1064);
         }
 
         private static Boolean IsFallbackFormat(StreamFormat b)
         {
-            // Extension must be non-null before the text comparison. Formats that fail the
-            // ProtectedSingletonHolder32 check are left out.
+            // Extension must be non-null before the text comparison. 3D formats are left out.
             if (b.Extension != null) {
-                if (TextMatcher.Invoke(b.Extension, StringTable.Get(4006)) && !ProtectedSingletonHolder32.Invoke(b)) {
-                    return (Int32)StaticHolder103.Invoke(b) == ConstantTable.GetInt(1068);
+                if (TextMatcher.Invoke(b.Extension, StringTable.Get(4006)) && !Is3DAccessor.Invoke(b)) {
+                    return (Int32)AdaptiveTypeAccessor.Invoke(b) == ConstantTable.GetInt(1068);
                 }
             }
             return ConstantTable.GetInt(1072) != 0;
@@ -549,7 +548,7 @@ namespace App {
 
         private static Int32 QualityKey(StreamFormat b)
         {
-            return SingletonHolder33.Invoke(b);
+            return ResolutionAccessor.Invoke(b);
         }
 
         /// <summary>
@@ -558,8 +557,8 @@ namespace App {
         private Boolean MatchesItemFormat(StreamFormat b)
         {
             if (b.Extension != null) {
-                if (TextMatcher.Invoke(b.Extension, StaticHolder122.Call(StringTable.Get(4015), FormatTagAccessor.Invoke(currentItem))) && !ProtectedSingletonHolder32.Invoke(b)) {
-                    return (Int32)StaticHolder103.Invoke(b) == ConstantTable.GetInt(1076);
+                if (TextMatcher.Invoke(b.Extension, TextJoiner.Call(StringTable.Get(4015), FormatTagAccessor.Invoke(currentItem))) && !Is3DAccessor.Invoke(b)) {
+                    return (Int32)AdaptiveTypeAccessor.Invoke(b) == ConstantTable.GetInt(1076);
                 }
             }
             return ConstantTable.GetInt(1080) != 0;
@@ -567,17 +566,17 @@ namespace App {
 
         private static Int32 BestQualityKey(StreamFormat b)
         {
-            return SingletonHolder33.Invoke(b);
+            return ResolutionAccessor.Invoke(b);
         }
 
         private static Int32 QualityOrderKey(StreamFormat b)
         {
-            return SingletonHolder33.Invoke(b);
+            return ResolutionAccessor.Invoke(b);
         }
 
         private static Int32 QualityValueKey(StreamFormat b)
         {
-            return SingletonHolder33.Invoke(b);
+            return ResolutionAccessor.Invoke(b);
         }
 
         /// <summary>
@@ -591,9 +590,9 @@ namespace App {
 
             public Int32 PickCloser(Int32 b, Int32 c)
             {
-                // The difference is passed to StaticHolder135 on both sides. On equal results c,
+                // The difference is passed to AbsoluteValue on both sides. On equal results c,
                 // the later argument, wins.
-                if (StaticHolder135.Call(b - origin) >= StaticHolder135.Call(c - origin)) {
+                if (AbsoluteValue.Call(b - origin) >= AbsoluteValue.Call(c - origin)) {
                     return c;
                 }
                 return b;
@@ -601,7 +600,7 @@ namespace App {
 
             public Boolean IsTarget(StreamFormat b)
             {
-                return SingletonHolder33.Invoke(b) == target;
+                return ResolutionAccessor.Invoke(b) == target;
             }
         }
     }
