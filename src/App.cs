@@ -23,12 +23,11 @@ namespace App {
             InitializeComponent();
             DataContext = vm;
             if (vm.IsActivated) {
-                // Collapsed never equals Visible, so each of these lines sets IsEnabled to false
-                // and locks the form once the user is registered.
-                NameBox.IsEnabled = Visibility.Collapsed == Visibility.Visible;
-                EmailBox.IsEnabled = Visibility.Collapsed == Visibility.Visible;
-                KeyBox.IsEnabled = Visibility.Collapsed == Visibility.Visible;
-                RegisterButton.IsEnabled = Visibility.Collapsed == Visibility.Visible;
+                // The form is locked once the user is registered.
+                NameBox.IsEnabled = false;
+                EmailBox.IsEnabled = false;
+                KeyBox.IsEnabled = false;
+                RegisterButton.IsEnabled = false;
             }
         }
 
