@@ -212,8 +212,8 @@ namespace App {
             while (true) {
                 await DelayStarter.Call(Utility.GetScanDelay());
                 // The default when no item is picked, so the download part of the pass is skipped.
-                // Set again at 180 when an item is chosen.
-                Boolean shouldRetry = ConstantTable.GetInt(5004) != 0;
+                // Set again when an item is chosen.
+                Boolean itemPicked = ConstantTable.GetInt(5004) != 0;
                 lock (queueLock) {
                     CancellationToken queueToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                     if (!CancellationCheck.Call(ref queueToken)) {
@@ -236,14 +236,14 @@ namespace App {
                             }
                             BusyFlagSetter.Invoke(currentItem, ConstantTable.GetInt(5016) != 0);
                             StatusSetter.Invoke(currentItem, StringTable.Get(2207));
-                            shouldRetry = ConstantTable.GetInt(5020) != 0;
+                            itemPicked = ConstantTable.GetInt(5020) != 0;
                             // Only one item is taken per pass, and the lock is released before the
                             // slow network work starts.
                             break;
                         }
                     }
                 }
-                if (shouldRetry) {
+                if (itemPicked) {
                     CancellationToken startToken = TokenAccessor.Invoke(DownloadCancellation.Source);
                     if (!CancellationCheck.Call(ref startToken)) {
                         Boolean resolved = false;
