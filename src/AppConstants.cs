@@ -29,7 +29,7 @@ namespace App
         /// <summary>
         /// Seconds between two scans of the download queue.
         /// </summary>
-        internal const int TIME_INTERVAL_QUEQUE_MANAGER_SCAN = 1;
+        internal const int TIME_INTERVAL_QUEUE_MANAGER_SCAN = 1;
 
         static internal readonly string Version = assembly.Version.ToString();
 

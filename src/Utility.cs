@@ -31,7 +31,7 @@ namespace App
         /// </summary>
         static internal int GetScanDelay()
         {
-            return AppConstants.TIME_INTERVAL_QUEQUE_MANAGER_SCAN * 1000;
+            return AppConstants.TIME_INTERVAL_QUEUE_MANAGER_SCAN * 1000;
         }
 
         /// <summary>

@@ -311,7 +311,7 @@ namespace App {
                                                         // interval has passed. It is the average over the
                                                         // bytes read since the last report, and the counter
                                                         // and timestamp are then reset.
-                                                        if (seconds > AppConstants.TIME_INTERVAL_QUEQUE_MANAGER_SCAN) {
+                                                        if (seconds > AppConstants.TIME_INTERVAL_QUEUE_MANAGER_SCAN) {
                                                             SpeedSetter.Invoke(currentItem, (Int32)(bytesSinceUpdate / ConstantTable.GetDouble(5100) / seconds));
                                                             bytesSinceUpdate = ConstantTable.GetInt(5108);
                                                             lastUpdate = ClockReader.Call();
