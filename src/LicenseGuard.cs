@@ -82,7 +82,7 @@ namespace App
             // when the folder already exists.
             if (!string.IsNullOrWhiteSpace(fileordir))
             {
-                var dirinfo = Directory.CreateDirectory(fileordir);
+                Directory.CreateDirectory(fileordir);
             }
             return fileordir;
         }
@@ -92,28 +92,28 @@ namespace App
             // from being created.
             try
             {
-                var localdir = EnsureDirectory(AppConstants.UserPath);
+                EnsureDirectory(AppConstants.UserPath);
             }
             catch (Exception)
             {
             }
             try
             {
-                var localdir = EnsureDirectory(AppConstants.LocalUserPath);
+                EnsureDirectory(AppConstants.LocalUserPath);
             }
             catch (Exception)
             {
             }
             try
             {
-                var comdir = EnsureDirectory(AppConstants.CommonPath);
+                EnsureDirectory(AppConstants.CommonPath);
             }
             catch (Exception)
             {
             }
             try
             {
-                var comdir = EnsureDirectory(AppConstants.FfmpegPath);
+                EnsureDirectory(AppConstants.FfmpegPath);
             }
             catch (Exception)
             {
@@ -222,7 +222,7 @@ namespace App
             {
                 // Creating the request does not contact the server. True means only that the URL
                 // is accepted by WebRequest.Create.
-                var request = WebRequest.Create(url);
+                WebRequest.Create(url);
                 return true;
             }
             catch (Exception)
